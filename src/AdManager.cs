@@ -134,7 +134,7 @@ public class AdManager : MonoBehaviour {
 
     public string PurchCoins(PurchCoin purchCoin, bool purch = false)
     {
-        string id = string.Empty;
+        string id = new string[] { GameData.coinPack1Id, GameData.coinPack2Id, GameData.coinPack3Id, GameData.coinPack4Id }[(int)purchCoin];
 
         if (purch)
         {

@@ -80,12 +80,13 @@ public class RattingDownloadObject : MonoBehaviour
 
         if ((string.IsNullOrEmpty(wwwFinal.error)))
         {
-            ES2.Save(wwwFinal.text, sceneObjectFile + "?tag=RattingScene");
+            ES2.Save(wwwFinal.text, sceneObjectFile + "?tag=Ratting");
             Debug.Log(" == save ratting == ");
             // Destroy takes effect at the end of the frame, so the lines below still run.
             Destroy(gameObject);
 
-            Dictionary<string, object> dict2 = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(sceneObjectFile + "?tag=RattingScene"));
+            Dictionary<string, object> dict2 = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(sceneObjectFile + "?tag=Ratting"));
+            PlayerPrefs.SetString("CanRate", dict2["CanRate_"].ToString());
             PlayerPrefs.SetString("CanshowCustomPopup", dict2["CanshowCustomPopup"].ToString());
             // The unboxing cast only succeeds if the plist value is stored as an int.
             PlayerPrefs.SetInt("rateCounterAtOpening", (int)dict2["rateCounterAtOpening"]);
