@@ -101,7 +101,8 @@ public class DoRatting : MonoBehaviour {
 		Dictionary<string, string> dictionary = new Dictionary<string, string> ();
 		string kField = string.Empty;
 		string vField = string.Empty;
-		// Splitting on opening tags leaves each piece ending in its closing tag. For example,
+		// Splitting on opening tags leaves each value ending at its closing tag; the last one is
+		// followed by the plist's own closing tags, which are cut off. For example,
 		// "<key>A</key><string>B</string>" gives "", "A</key>" and "B</string>", which becomes {A:
 		// B}.
 		string[] splitXML = xmlFile.Split (new string[]{"<key>", "<string>", "<integer>"}, System.StringSplitOptions.None);
@@ -112,11 +113,11 @@ public class DoRatting : MonoBehaviour {
 				K.Add (kField);
 			}
 			if (str.Contains ("</string>")) {
-				vField = str.Replace ("</string>", string.Empty);
+				vField = str.Substring (0, str.IndexOf ("</string>"));
 				vField = vField.Trim ();
 				V.Add (vField);
 			} else if (str.Contains ("</integer>")) {
-				vField = str.Replace ("</integer>", string.Empty);
+				vField = str.Substring (0, str.IndexOf ("</integer>"));
 				vField = vField.Trim ();
 				V.Add (vField);
 			}

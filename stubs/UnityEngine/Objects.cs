@@ -57,10 +57,7 @@ namespace UnityEngine
 			GameObject copy = ((GameObject)original).Copy(null);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			if (copy.activeInHierarchy)
-			{
-				Host.Activate(copy, true);
-			}
+			Host.Refresh(copy);
 			return copy;
 		}
 
@@ -108,7 +105,7 @@ namespace UnityEngine
 			active = value;
 			if (before != activeInHierarchy && Host.objects.Contains(this))
 			{
-				Host.Activate(this, !before);
+				Host.Refresh(this);
 			}
 		}
 
@@ -116,7 +113,7 @@ namespace UnityEngine
 		{
 			T component = new T();
 			Attach(component);
-			if (activeInHierarchy && Host.objects.Contains(this))
+			if (Host.objects.Contains(this))
 			{
 				Host.Wake(component);
 			}
@@ -240,20 +237,21 @@ namespace UnityEngine
 		private bool isEnabled = true;
 		internal bool awoken;
 		internal bool started;
+		internal bool live;
 
 		public bool enabled
 		{
 			get { return isEnabled; }
 			set
 			{
-				if (isEnabled == value)
-				{
-					return;
-				}
 				isEnabled = value;
-				if (awoken && gameObject.activeInHierarchy)
+				if (value)
 				{
-					Host.Call(this, value ? "OnEnable" : "OnDisable", null);
+					Host.Wake(this);
+				}
+				else
+				{
+					Host.Sleep(this);
 				}
 			}
 		}
@@ -263,6 +261,7 @@ namespace UnityEngine
 			Behaviour copy = (Behaviour)base.CloneFor();
 			copy.awoken = false;
 			copy.started = false;
+			copy.live = false;
 			return copy;
 		}
 	}
@@ -502,7 +501,7 @@ namespace UnityEngine
 		{
 			foreach (Behaviour b in Live(true))
 			{
-				if (b && b.enabled && b.gameObject.activeInHierarchy)
+				if (b && b.live)
 				{
 					Call(b, message, null);
 				}
@@ -513,13 +512,14 @@ namespace UnityEngine
 		{
 			return objects.ToArray().Where(go => go && go.activeInHierarchy)
 				.SelectMany(go => go.components.OfType<Behaviour>())
-				.Where(b => b && b.enabled && b.awoken && (b.started || !startedOnly)).ToList();
+				.Where(b => b && b.live && (b.started || !startedOnly)).ToList();
 		}
 
+		/// <summary>Awake once, then OnEnable, for an enabled component of an active object.</summary>
 		internal static void Wake(Component component)
 		{
 			Behaviour b = component as Behaviour;
-			if (b == null)
+			if (b == null || !b.gameObject.activeInHierarchy)
 			{
 				return;
 			}
@@ -528,36 +528,45 @@ namespace UnityEngine
 				b.awoken = true;
 				Call(b, "Awake", null);
 			}
-			if (b.enabled && b.gameObject.activeInHierarchy)
+			if (b.enabled && !b.live && b.gameObject.activeInHierarchy)
 			{
+				b.live = true;
 				Call(b, "OnEnable", null);
 			}
 		}
 
-		/// <summary>Awake and OnEnable, or OnDisable, for an object and its children that follow it.</summary>
-		internal static void Activate(GameObject go, bool active)
+		/// <summary>OnDisable for a component that had OnEnable; its coroutines stop.</summary>
+		internal static void Sleep(Component component)
+		{
+			Behaviour b = component as Behaviour;
+			if (b != null && b.live)
+			{
+				b.live = false;
+				Call(b, "OnDisable", null);
+				if (b is MonoBehaviour)
+				{
+					((MonoBehaviour)b).StopCoroutines();
+				}
+			}
+		}
+
+		/// <summary>Wakes or puts to sleep an object's components and its children's, as each now stands.</summary>
+		internal static void Refresh(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
 			{
-				if (active)
+				if (go.activeInHierarchy)
 				{
 					Wake(c);
 				}
-				else if (c is Behaviour && ((Behaviour)c).awoken && ((Behaviour)c).enabled)
+				else
 				{
-					Call(c, "OnDisable", null);
-					if (c is MonoBehaviour)
-					{
-						((MonoBehaviour)c).StopCoroutines();
-					}
+					Sleep(c);
 				}
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 			{
-				if (child.gameObject.activeSelf)
-				{
-					Activate(child.gameObject, active);
-				}
+				Refresh(child.gameObject);
 			}
 		}
 
@@ -587,10 +596,7 @@ namespace UnityEngine
 			else
 			{
 				Component c = (Component)obj;
-				if (c is Behaviour && ((Behaviour)c).awoken && c.gameObject.activeInHierarchy)
-				{
-					Call(c, "OnDisable", null);
-				}
+				Sleep(c);
 				c.gameObject.components.Remove(c);
 			}
 			obj.destroyed = true;
