@@ -177,4 +177,54 @@ public class RatingTests : GameTest
 		GamePublic.showCustomRate(6);
 		Assert.Null(GameObject.Find("Panel/RatingMenu(Clone)"));
 	}
+
+	[Fact]
+	public void SharedHelpersFollowTheirRules()
+	{
+		GamePublic.current_level = 0;
+		Assert.Equal(20, GamePublic.getGoalInlevel());
+		GamePublic.current_level = 9;
+		Assert.Equal(240, GamePublic.getGoalInlevel());
+		GamePublic.current_city = 2;
+		Assert.Equal(new[] { "Coffe", "Bottle", "Cocacola", "Milk" }, GamePublic.getDrinkInLevel(0));
+		Assert.Equal(5, GamePublic.activeFoodInlevel().Count);
+		GamePublic.current_city = 0;
+		Assert.Null(GamePublic.getDrink());
+		Assert.Empty(GamePublic.activeDrinkInLevel());
+		GamePublic.current_city = 1;
+
+		GamePublic.current_level = 3;
+		GamePublic.nextDay();
+		Assert.Equal("GamePlay", Application.loadedLevelName);
+		GamePublic.nextDay();
+		Assert.Equal("Washing", Application.loadedLevelName);
+		GamePublic.current_level = 9;
+		GamePublic.nextDay();
+		Assert.Equal("WorldScene", Application.loadedLevelName);
+		Assert.Equal(9, GamePublic.current_level);
+		Assert.Equal("02:05", GamePublic.convertTimeToHumanReading(125f));
+
+		string file = GamePublic.sceneObjectFile + "?tag=";
+		ES2.Save<long>(7, file + "totalGem");
+		ES2.Save<long>(9, file + "totalGem2");
+		ES2.Save<long>(50, file + "totalMoney2");
+		ES2.Save(3, file + "totalStar0");
+		ES2.Save(4, file + "totalStar39");
+		Assert.Equal(new long[] { 7, 9, 50, 0, 7 }, new[] { GamePublic.getGemsByProfile(0), GamePublic.getGemsByProfile(2), GamePublic.getCoinsByProfile(2), GamePublic.getCoinsByProfile(0), GamePublic.getStarsByProfile(1) });
+		GamePublic.selectProfile = "2";
+		Assert.Equal(new long[] { 9, 50 }, new[] { GamePublic.getGems(), GamePublic.getCoins() });
+
+		Assert.True(GamePublic.isActiveCity("1"));
+		Assert.False(GamePublic.isActiveCity("3"));
+		GamePublic.updateCityActive("3");
+		Assert.True(GamePublic.isActiveCity("3"));
+		GamePublic.selectProfile = null;
+		Assert.False(GamePublic.isActiveCity("3"));
+
+		GameObject camera = MainScene.Make("Camera", MainScene.Make("UI Root", null, Vector3.zero).transform, Vector3.zero);
+		MainScene.Make("Panel", camera.transform, Vector3.zero);
+		GamePublic.openGemPanel();
+		Assert.NotNull(GameObject.Find("UI Root/Camera/Panel/GemPanel(Clone)"));
+		Assert.Contains(GamePublic.getRandomMessage(), GamePublic.localNotify);
+	}
 }

@@ -22,6 +22,27 @@ namespace UnityEngine
 			return !ReferenceEquals(obj, null) && obj.alive;
 		}
 
+		/// <summary>A destroyed object equals null, as in the engine.</summary>
+		public static bool operator ==(Object a, Object b)
+		{
+			return ReferenceEquals(a, b) || (!a && !b);
+		}
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public override bool Equals(object other)
+		{
+			return ReferenceEquals(this, other);
+		}
+
+		public override int GetHashCode()
+		{
+			return base.GetHashCode();
+		}
+
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object obj)
 		{
