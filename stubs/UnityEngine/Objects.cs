@@ -513,7 +513,6 @@ namespace UnityEngine
 			clock = 0;
 			frameCount = 0;
 			GUI.drawn.Clear();
-			Input.EndFrame();
 			Input.SetMouseButton(false);
 			Input.EndFrame();
 		}
