@@ -193,8 +193,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal override bool alive { get { return !destroyed; } }
-
 		private void Attach(Component component)
 		{
 			component.owner = this;
