@@ -83,7 +83,9 @@ public class MainScene
 		InfoViewManager infoView = Make("InfoViewManager", root, Vector3.zero).AddComponent<InfoViewManager>();
 		infoView.LevelUpView = s.LevelUp = Make("LevelUp", root, new Vector3(0f, 0f, 4f));
 		infoView.LevelUpView.SetActive(false);
-		infoView.LevelUpView.AddComponent<UIDrawTexture>().UI_Data.Image = new Texture2D(1, 1) { name = "LevelUp" };
+		UIDrawTexture levelUpTexture = infoView.LevelUpView.AddComponent<UIDrawTexture>();
+		levelUpTexture.UI_Data.Image = new Texture2D(1, 1) { name = "LevelUp" };
+		levelUpTexture.UI_Data.ManualSize = new Vector2(400f, 200f);
 		infoView.LevelUpView.AddComponent<LevelUpView>();
 		infoView.LevelUpView.AddComponent<LevelUpEffect>();
 
@@ -92,6 +94,8 @@ public class MainScene
 		score.CoinsCount = Element<UILabel>("CoinsCount", root, new Vector3(0f, 0f, 20f), 1f);
 		score.Score = Element<UILabel>("Score", root, new Vector3(12f, 0f, 20f), 1f);
 		score.ScoreTexture = Element<UIDrawTexture>("ScoreBar", root, new Vector3(12f, 0f, 18f), 0f);
+		score.ScoreTexture.UI_Data.Image = new Texture2D(1, 1) { name = "ScoreBar" };
+		score.ScoreTexture.UI_Data.ManualSize = new Vector2(200f, 20f);
 
 		Make("CoinManager", root, Vector3.zero).AddComponent<CoinManager>();
 		SoundManager sound = Make("SoundManager", root, Vector3.zero).AddComponent<SoundManager>();

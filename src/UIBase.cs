@@ -32,13 +32,14 @@ public abstract class UIBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places RectElement, ManualSize large, centred where the object stands on screen (GUI y runs
-	/// down), then draws the element.
+	/// Places RectElement, ManualSize times the object's scale in x and y, centred where the object
+	/// stands on screen (GUI y runs down), then draws the element.
 	/// </summary>
 	public void Check()
 	{
 		Vector3 screenPos = UIManager.UICamera.WorldToScreenPoint(transform.position);
-		RectElement = new Rect(screenPos.x - UI_Data.ManualSize.x / 2f, Screen.height - screenPos.y - UI_Data.ManualSize.y / 2f, UI_Data.ManualSize.x, UI_Data.ManualSize.y);
+		Vector2 size = new Vector2(UI_Data.ManualSize.x * transform.localScale.x, UI_Data.ManualSize.y * transform.localScale.y);
+		RectElement = new Rect(screenPos.x - size.x / 2f, Screen.height - screenPos.y - size.y / 2f, size.x, size.y);
 		CheckElement();
 	}
 

@@ -21,7 +21,8 @@ public class UIManager : MonoBehaviour
         {
             if (GUIElements.Count > 0)
             {
-                foreach (var GUIElement in GUIElements)
+                // A copy, as a press may show or hide an element, which changes GUIElements.
+                foreach (var GUIElement in new List<KeyValuePair<float, UIBase>>(GUIElements))
                 {
                     GUIElement.Value.Check();
                 }

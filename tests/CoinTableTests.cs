@@ -69,6 +69,9 @@ public class CoinTableTests : GameTest
 		Assert.Equal("1/100", scene.Score.Score.UI_Data.Text);
 		Assert.Equal("31", scene.Score.CoinsCount.UI_Data.Text);
 		MainScene.Collide(Drop(CoinBase.CoinType.XP50), "Receivecoin_Bet");
+		Host.Frame(MainScene.FrameTime);
+		// The score bar, 200 wide at full scale, is drawn 0.9 × 51/100 of that.
+		Assert.Equal(91.8f, scene.Score.ScoreTexture.RectElement.width, 3);
 		MainScene.Collide(Drop(CoinBase.CoinType.XP50), "Receivecoin_Bet");
 		Assert.Equal("2", scene.Score.Level.UI_Data.Text);
 		Assert.Equal("101/203", scene.Score.Score.UI_Data.Text);

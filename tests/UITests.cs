@@ -6,10 +6,15 @@ public class UITests : GameTest
 	public class Receiver : MonoBehaviour
 	{
 		public int presses;
+		public GameObject hides;
 
 		void SetPress()
 		{
 			presses++;
+			if (hides)
+			{
+				hides.SetActive(false);
+			}
 		}
 	}
 
@@ -87,6 +92,25 @@ public class UITests : GameTest
 		Assert.Equal(0, receiver.presses);
 		MainScene.Click(new Vector3(600f, 900f, 0f));
 		Assert.Equal(1, receiver.presses);
+	}
+
+	[Fact]
+	public void PressThatHidesAnElementDrawsOnWithoutIt()
+	{
+		UIRateButtons button = Element<UIRateButtons>("Sell", 0f);
+		button.Size = new Rect(0f, 0f, 1f, 1f);
+		button.UI_Data.Style.normal.background = new Texture2D(1, 1);
+		button.gameObject.AddComponent<Receiver>().hides = Element<UILabel>("Count", 1f).gameObject;
+		Element<UILabel>("Title", 2f);
+		root.SetActive(true);
+		Input.mousePosition = new Vector3(100f, 100f, 0f);
+		Input.SetMouseButton(true);
+		Host.Frame(MainScene.FrameTime);
+		Assert.Contains("Label \"Title\" (x:290, y:465, width:60, height:30)", GUI.drawn);
+		Input.SetMouseButton(false);
+		Host.Frame(MainScene.FrameTime);
+		Assert.DoesNotContain("Count", string.Join(" ", GUI.drawn));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
