@@ -58,10 +58,16 @@ public class InitPrizePanelData : MonoBehaviour {
 	private bool press = false;
 
 	/// <summary>
-	/// Selects row 0, column 0 each time the panel opens, so the first prize is always the one
-	/// previewed.
+	/// Shows the collection's counts and markers and selects row 0, column 0 each time the panel
+	/// opens, so the first prize is always the one previewed.
 	/// </summary>
 	void OnEnable () {
+	    Init();
+
+		if (GameManager.instance) {
+			GameManager.instance.gameMode = GameManager.GameMode.ViewMenu;
+		}
+
 		IdentSelectedPrize (0, 0, itemPrizes [0].data [0].transform);
 
 		float width = UIManager.instance.TargetResolution.x;
@@ -98,17 +104,11 @@ public class InitPrizePanelData : MonoBehaviour {
 	void Start()
 	{
 
-	    Init();
-
 		// k compares the screen's aspect ratio to the target's; it is 1 when they match and above
 		// 1 on wider screens.
 		float k = (float)Screen.width * UIManager.instance.TargetResolution.y / ((float)Screen.height * UIManager.instance.TargetResolution.x);
 		cameraStartPosition = new Vector3 (cameraStartPosition.x * k + deltaX, cameraStartPosition.y, cameraStartPosition.z - deltaZ);
 		PrizeViewCamera.transform.localPosition = cameraStartPosition;
-
-		if (GameManager.instance) {
-			GameManager.instance.gameMode = GameManager.GameMode.ViewMenu;
-		}
 
 		// plusPosZ is always zero, so the z positions below stay as they are.
 		float plusPosZ = 0.0f;
@@ -454,7 +454,7 @@ public class InitPrizePanelData : MonoBehaviour {
 					else
 					{
 						// Lock
-						calcCameraPos.z = maxCameraZpos - deltaZ;
+						calcCameraPos.z = maxCameraZpos - deltaZ1;
 						calcControllerPos.y = maxControllerYpos;
 					}
 				} else {

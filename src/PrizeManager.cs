@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the prize collection: how many prizes the player holds in each row and column.

@@ -85,6 +85,24 @@ public class PrizePanelTests : GameTest
 	}
 
 	[Fact]
+	public void EveryOpeningShowsTheCurrentCollectionAndHoldsTheTable()
+	{
+		SetRow(prizes.SubTypeList[7], 1, 1, 1, 0);
+		Open();
+		panel.gameObject.SetActive(false);
+		CoinManager coins = (CoinManager)Object.FindObjectOfType(typeof(CoinManager));
+		CoinBase prize = coins.CreateCoin(CoinBase.CoinType.CoinPrize, CoinBase.PrizeType.Prize8, CoinBase.PrizeSubType.PrizeSub_4, Vector3.zero, Quaternion.identity);
+		Host.Frame(MainScene.FrameTime);
+		MainScene.Collide(prize, "Receivecoin_Bet");
+		Open();
+		Assert.Equal("x1", panel.itemPanelCollection.itemPanel[7].Subtype4.UI_Data.Text);
+		Assert.Equal(1, Markers(7));
+		string coinsBefore = scene.Score.CoinsCount.UI_Data.Text;
+		TapTable();
+		Assert.Equal(coinsBefore, scene.Score.CoinsCount.UI_Data.Text);
+	}
+
+	[Fact]
 	public void PickingAPrizeShowsItsHighlightNameAndASellButtonOnlyWhenOwned()
 	{
 		prizes.SubTypeList[4].SubType3List = 1;
@@ -121,13 +139,15 @@ public class PrizePanelTests : GameTest
 	[Fact]
 	public void DragScrollsAndStopsAtItsLimits()
 	{
+		// Narrower than the target, so the camera starts 3 further on and the top limit stays.
+		Screen.width = 540;
 		Open();
 		Input.mousePosition = new Vector3(100f, 100f, 0f);
 		Input.SetMouseButton(true);
 		Host.Frame(MainScene.FrameTime);
 		Input.mousePosition = new Vector3(100f, 300f, 0f);
 		Host.Frame(MainScene.FrameTime);
-		Assert.Equal(10f, panel.PrizeViewCamera.transform.localPosition.z, 3);
+		Assert.Equal(13f, panel.PrizeViewCamera.transform.localPosition.z, 3);
 		Assert.Equal(35.714f, panel.transform.localPosition.y, 2);
 		Input.mousePosition = new Vector3(100f, 5000f, 0f);
 		Host.Frame(MainScene.FrameTime);
@@ -137,7 +157,7 @@ public class PrizePanelTests : GameTest
 		Input.mousePosition = new Vector3(100f, -5000f, 0f);
 		Host.Frame(MainScene.FrameTime);
 		Host.Frame(MainScene.FrameTime);
-		Assert.Equal(0f, panel.PrizeViewCamera.transform.localPosition.z);
+		Assert.Equal(3f, panel.PrizeViewCamera.transform.localPosition.z);
 		Assert.Equal(0f, panel.transform.localPosition.y);
 		Input.SetMouseButton(false);
 	}
