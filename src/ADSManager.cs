@@ -59,6 +59,21 @@ public class ADSManager : MonoBehaviour {
 		}
 	}
 	
+	void OnEnable()
+	{
+		Chartboost.didCompleteRewardedVideo += ChartboostRewardedVideoCompleted;
+	}
+	
+	void OnDisable()
+	{
+		Chartboost.didCompleteRewardedVideo -= ChartboostRewardedVideoCompleted;
+	}
+	
+	void ChartboostRewardedVideoCompleted(CBLocation location)
+	{
+		AdCallbackhanler(ShowResult.Finished);
+	}
+	
 	void Start()
 	{
 		Chartboost.cacheRewardedVideo(CBLocation.Default);
@@ -126,8 +141,8 @@ public class ADSManager : MonoBehaviour {
 		int randomRewardVideoProvider = UnityEngine.Random.Range(1,3);
 		
 		ShowOptions options = new ShowOptions();
-		// Only the Unity Ads paths report back here; the Chartboost shows never reach
-		// AdCallbackhanler.
+		// The Unity Ads shows report back here; a Chartboost video watched to its end reaches
+		// AdCallbackhanler through ChartboostRewardedVideoCompleted.
 		options.resultCallback = AdCallbackhanler;
 		
 		if(randomRewardVideoProvider == 1)

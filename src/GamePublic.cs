@@ -388,10 +388,10 @@ public class GamePublic : MonoBehaviour {
 		Application.LoadLevel ("WorldScene");
 	}
 	public static string convertTimeToHumanReading(float timeLeft) {
-		// For example, 125 seconds gives "02:05". The seconds are rounded by the "00" format
-		// rather than truncated.
+		// For example, 125 seconds gives "02:05" and 59.6 seconds "00:59": the seconds are
+		// truncated, as the minutes are.
 		string strMinute = Mathf.Floor (timeLeft / 60).ToString ("00");
-		string strSeconds = (timeLeft % 60).ToString ("00") ;
+		string strSeconds = Mathf.Floor (timeLeft % 60).ToString ("00") ;
 		
 		return strMinute + ":" + strSeconds;
 	}

@@ -54,6 +54,16 @@ public class JobsTests : GameTest
 		Chartboost.rewardedVideoCached = false;
 		ADSManager.instance.MoreCoins();
 		Assert.Equal("32", scene.Score.CoinsCount.UI_Data.Text);
+		// With Unity Ads not ready, a cached Chartboost video is shown, whichever network is drawn.
+		for (int start = 0; start < 2; start++)
+		{
+			Advertisement.ready = false;
+			Chartboost.rewardedVideoCached = true;
+			ADSManager.instance.MoreCoins();
+			Assert.Equal(start == 0 ? "34" : "32", scene.Score.CoinsCount.UI_Data.Text);
+			Host.Clear();
+			scene = StartMainScene();
+		}
 	}
 
 	private static MenuPanelButton Button(MenuPanelButton.ButtonState state, GameObject[] open, GameObject[] closed)

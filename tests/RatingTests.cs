@@ -203,6 +203,7 @@ public class RatingTests : GameTest
 		Assert.Equal("WorldScene", Application.loadedLevelName);
 		Assert.Equal(9, GamePublic.current_level);
 		Assert.Equal("02:05", GamePublic.convertTimeToHumanReading(125f));
+		Assert.Equal("00:59", GamePublic.convertTimeToHumanReading(59.6f));
 
 		string file = GamePublic.sceneObjectFile + "?tag=";
 		ES2.Save<long>(7, file + "totalGem");

@@ -1,5 +1,5 @@
 // Stand-in for the Chartboost ad service (ChartboostSDK): a plain stand-in; caching marks an ad
-// ready, a show prints what it shows.
+// ready, a show prints what it shows, and a cached rewarded video is watched to its end.
 using System;
 
 namespace ChartboostSDK
@@ -12,6 +12,7 @@ namespace ChartboostSDK
 	public static class Chartboost
 	{
 		public static bool rewardedVideoCached;
+		public static event Action<CBLocation> didCompleteRewardedVideo;
 
 		public static void cacheInterstitial(CBLocation location)
 		{
@@ -34,8 +35,13 @@ namespace ChartboostSDK
 
 		public static void showRewardedVideo(CBLocation location)
 		{
+			bool cached = rewardedVideoCached;
 			rewardedVideoCached = false;
 			Console.WriteLine("[chartboost] rewarded video shown");
+			if (cached && didCompleteRewardedVideo != null)
+			{
+				didCompleteRewardedVideo(location);
+			}
 		}
 
 		public static void showMoreApps(CBLocation location)
