@@ -3,14 +3,6 @@ using Xunit;
 
 public class CoinTableTests : GameTest
 {
-	private static CoinBase Drop(CoinBase.CoinType type)
-	{
-		CoinManager coins = (CoinManager)Object.FindObjectOfType(typeof(CoinManager));
-		CoinBase coin = coins.CreateCoin(type, CoinBase.PrizeType.Prize3, CoinBase.PrizeSubType.PrizeSub_2, Vector3.zero, Quaternion.identity);
-		Host.Frame(MainScene.FrameTime);
-		return coin;
-	}
-
 	[Fact]
 	public void TapDropsACoinFromTheStock()
 	{

@@ -50,6 +50,15 @@ public abstract class GameTest : IDisposable
 		return scene;
 	}
 
+	/// <summary>A coin made by the CoinManager and run to its first frame.</summary>
+	protected static CoinBase Drop(CoinBase.CoinType type, CoinBase.PrizeType prizeType = CoinBase.PrizeType.Prize3, CoinBase.PrizeSubType prizeSubType = CoinBase.PrizeSubType.PrizeSub_2)
+	{
+		CoinManager coins = (CoinManager)UnityEngine.Object.FindObjectOfType(typeof(CoinManager));
+		CoinBase coin = coins.CreateCoin(type, prizeType, prizeSubType, Vector3.zero, Quaternion.identity);
+		Host.Frame(MainScene.FrameTime);
+		return coin;
+	}
+
 	protected static void TapTable()
 	{
 		MainScene.Click(Camera.main.WorldToScreenPoint(Vector3.zero));

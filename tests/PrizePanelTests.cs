@@ -90,10 +90,7 @@ public class PrizePanelTests : GameTest
 		SetRow(prizes.SubTypeList[7], 1, 1, 1, 0);
 		Open();
 		panel.gameObject.SetActive(false);
-		CoinManager coins = (CoinManager)Object.FindObjectOfType(typeof(CoinManager));
-		CoinBase prize = coins.CreateCoin(CoinBase.CoinType.CoinPrize, CoinBase.PrizeType.Prize8, CoinBase.PrizeSubType.PrizeSub_4, Vector3.zero, Quaternion.identity);
-		Host.Frame(MainScene.FrameTime);
-		MainScene.Collide(prize, "Receivecoin_Bet");
+		MainScene.Collide(Drop(CoinBase.CoinType.CoinPrize, CoinBase.PrizeType.Prize8, CoinBase.PrizeSubType.PrizeSub_4), "Receivecoin_Bet");
 		Open();
 		Assert.Equal("x1", panel.itemPanelCollection.itemPanel[7].Subtype4.UI_Data.Text);
 		Assert.Equal(1, Markers(7));
