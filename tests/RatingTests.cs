@@ -16,6 +16,8 @@ public class RatingTests : GameTest
 		private readonly HttpListener listener = new HttpListener();
 		public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
 		public readonly string Url;
+		/// <summary>The path of the last request answered.</summary>
+		public volatile string LastServed;
 
 		public PlistServer()
 		{
@@ -39,6 +41,7 @@ public class RatingTests : GameTest
 				byte[] body = Encoding.UTF8.GetBytes(file ?? "missing");
 				context.Response.OutputStream.Write(body, 0, body.Length);
 				context.Response.Close();
+				LastServed = context.Request.Url.AbsolutePath.TrimStart('/');
 			}
 		}
 
@@ -56,7 +59,11 @@ public class RatingTests : GameTest
 	private static readonly string Settings = Plist("<key>CanRate_</key><string>YES</string><key>CanshowCustomPopup</key><string>YES</string>"
 		+ "<key>rateCounterAtOpening</key><integer>5</integer><key>rateCounterAtNormal</key><integer>10</integer><key>rateCounter</key><integer>3</integer>");
 
-	/// <summary>The first server is down; the second serves the first plist, whose SBR key names the settings.</summary>
+	/// <summary>
+	/// The first server is down; the second serves the first plist, whose SBR key names the settings.
+	/// Frames run until the settings are stored, or for 100 more once the settings request is answered,
+	/// and for no longer than WWW's own timeout.
+	/// </summary>
 	private static void Download<T>(PlistServer server, string settingsFile) where T : MonoBehaviour, new()
 	{
 		server.Files["1st.plist"] = Plist("<key>7</key><string>nothing</string><key>" + GameData.SBR + "</key><string>" + server.Url + settingsFile + "</string>");
@@ -70,8 +77,13 @@ public class RatingTests : GameTest
 		PlayerPrefs.SetInt("rateCounterAtNormal", 1);
 		PlayerPrefs.SetInt("rateCounter", 99);
 		go.SetActive(true);
-		for (int i = 0; i < 150 && PlayerPrefs.GetInt("rateCounter") == 99; i++)
+		int framesAfterAnswer = 100;
+		for (int i = 0; i < 1000 && PlayerPrefs.GetInt("rateCounter") == 99 && framesAfterAnswer > 0; i++)
 		{
+			if (server.LastServed == settingsFile)
+			{
+				framesAfterAnswer--;
+			}
 			Host.Frame(0.1f);
 			Thread.Sleep(10);
 		}
