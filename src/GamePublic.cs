@@ -456,10 +456,11 @@ public class GamePublic : MonoBehaviour {
 			namePro = profile+"";
 		}
 		long starTemp = 0;
-		// Sums the totalStar0 to totalStar39 tags, and missing tags count as zero.
+		// Sums the profile's totalStar0 to totalStar39 tags, so profile 2 reads "totalStar02" to
+		// "totalStar392", and missing tags count as zero.
 		for(int i = 0; i<40;i++){
-			if(ES2.Exists(sceneObjectFile +"?tag=totalStar"+i)){
-				starTemp += ES2.Load<int>(sceneObjectFile +"?tag=totalStar"+i);
+			if(ES2.Exists(sceneObjectFile +"?tag=totalStar"+i+namePro)){
+				starTemp += ES2.Load<int>(sceneObjectFile +"?tag=totalStar"+i+namePro);
 			}
 		}
 

@@ -12,6 +12,7 @@ public class InitPrizePanelData : MonoBehaviour {
 	public Camera ViewCamera;
 	public Vector3 startViewCameraPos;
 	public UIDrawTexture DrawText;
+	RenderTexture RT;
 	public IdentPrizeInPanel SelectedPrize;
 	private  GameObject selectedPrize;
 	GameObject viewTextBackground;
@@ -355,7 +356,7 @@ public class InitPrizePanelData : MonoBehaviour {
 		}
 
 		viewTextBackground.SetActive (true);
-		viewTextBackground.transform.localRotation = new Quaternion (0.0f,0.0f,0.0f,0.0f);
+		viewTextBackground.transform.localRotation = Quaternion.identity;
 
 		if (ViewText && ViewText.GetComponent<IdentTextLabel>()) {
 			ViewText.GetComponent<IdentTextLabel>().SetText(type);
@@ -399,8 +400,11 @@ public class InitPrizePanelData : MonoBehaviour {
 	{
 		Texture texture = null;
 		
-		// Each preview makes a new full-screen render texture.
-		RenderTexture RT = new RenderTexture (Screen.width, Screen.height, 24);						
+		// Each preview makes a new full-screen render texture and destroys the one before it.
+		if (RT != null) {
+			Destroy (RT);
+		}
+		RT = new RenderTexture (Screen.width, Screen.height, 24);						
 		ViewCamera.targetTexture = RT;
 		ViewCamera.Render ();
 		

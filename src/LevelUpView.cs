@@ -5,18 +5,18 @@ public class LevelUpView : MonoBehaviour {
 	void OnEnable () {
 	}
 	/// <summary>
-	/// Once disabled, Update stops running, so the view won't turn itself back on after ViewMenu
-	/// ends.
+	/// Hides the view's texture, not its object, while a menu is viewed, so Update keeps running
+	/// and shows it again after ViewMenu ends.
 	/// </summary>
 	void Update () 
     {  
         if (GameManager.instance.gameMode == GameManager.GameMode.ViewMenu)
         {
-            gameObject.SetActive(false);
+            GetComponent<UIDrawTexture>().enabled = false;
         }
         else
         {
-            gameObject.SetActive(true);
+            GetComponent<UIDrawTexture>().enabled = true;
         }
 	}
 }

@@ -38,7 +38,7 @@ public class UIDrawTexture : UIBase
         }
         else if (sizeSate == SizeSate.Height)
         {
-            if (RectElement.width != Screen.width)
+            if (RectElement.height != Screen.height)
             {
                 RectElement.height = Screen.height;
                 // Width is 3/4 of height, e.g. height 800 gives width 600.

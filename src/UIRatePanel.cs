@@ -37,7 +37,7 @@ public class UIRatePanel : UIBase
         }
         else if (sizeSate == SizeSate.Height)
         {
-            if (RectElement.width != Screen.width)
+            if (RectElement.height != Screen.height)
             {
                 RectElement.height = Screen.height;
                 // Height 800 gives width 600.

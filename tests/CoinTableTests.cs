@@ -205,6 +205,9 @@ public class CoinTableTests : GameTest
 		Assert.InRange(scene.LevelUp.transform.localScale.x, 0.19f, 0.22f);
 		scene.Game.gameMode = GameManager.GameMode.ViewMenu;
 		Host.Frame(MainScene.FrameTime);
-		Assert.False(scene.LevelUp.activeSelf);
+		Assert.DoesNotContain(GUI.drawn, drawn => drawn.StartsWith("DrawTexture LevelUp"));
+		scene.Game.gameMode = GameManager.GameMode.Playing;
+		Host.Frame(MainScene.FrameTime);
+		Assert.Contains(GUI.drawn, drawn => drawn.StartsWith("DrawTexture LevelUp"));
 	}
 }

@@ -111,9 +111,12 @@ public class PrizePanelTests : GameTest
 		Assert.Equal("Toffee", panel.ViewText.GetComponent<UILabel>().UI_Data.Text);
 		Assert.True(panel.SellButton.activeSelf);
 		Assert.Equal(new[] { 4, 2 }, new[] { panel.SellButton.GetComponent<SellPrize>().Type, panel.SellButton.GetComponent<SellPrize>().SubType });
-		Assert.IsType<RenderTexture>(panel.DrawText.UI_Data.Image);
+		Texture preview = Assert.IsType<RenderTexture>(panel.DrawText.UI_Data.Image);
 		Assert.False(panel.ViewCamera.enabled);
 		panel.itemPrizes[4].data[3].gameObject.SendMessage("OnMouseDown", SendMessageOptions.RequireReceiver);
+		Host.Frame(MainScene.FrameTime);
+		// The earlier preview is destroyed once the next one replaces it.
+		Assert.True(preview == null && panel.DrawText.UI_Data.Image != null);
 		Assert.False(row.BackgrountSubtypeText3.gameObject.activeSelf);
 		Assert.False(panel.SellButton.activeSelf);
 	}

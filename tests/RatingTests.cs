@@ -223,7 +223,8 @@ public class RatingTests : GameTest
 		ES2.Save<long>(50, file + "totalMoney2");
 		ES2.Save(3, file + "totalStar0");
 		ES2.Save(4, file + "totalStar39");
-		Assert.Equal(new long[] { 7, 9, 50, 0, 7 }, new[] { GamePublic.getGemsByProfile(0), GamePublic.getGemsByProfile(2), GamePublic.getCoinsByProfile(2), GamePublic.getCoinsByProfile(0), GamePublic.getStarsByProfile(1) });
+		ES2.Save(5, file + "totalStar392");
+		Assert.Equal(new long[] { 7, 9, 50, 0, 7, 5 }, new[] { GamePublic.getGemsByProfile(0), GamePublic.getGemsByProfile(2), GamePublic.getCoinsByProfile(2), GamePublic.getCoinsByProfile(0), GamePublic.getStarsByProfile(0), GamePublic.getStarsByProfile(2) });
 		GamePublic.selectProfile = "2";
 		Assert.Equal(new long[] { 9, 50 }, new[] { GamePublic.getGems(), GamePublic.getCoins() });
 

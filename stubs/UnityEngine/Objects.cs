@@ -611,9 +611,8 @@ namespace UnityEngine
 				}
 				objects.Remove(go);
 			}
-			else
+			else if (obj is Component c)
 			{
-				Component c = (Component)obj;
 				Sleep(c);
 				c.gameObject.components.Remove(c);
 			}
