@@ -60,7 +60,7 @@ public class ScoreManager : MonoBehaviour {
 			
 			Level.UI_Data.Text = count.ToString();
 		} else {
-			Debug.LogError("Level Label is NotConvertedAttribute assigned!");
+			Debug.LogError("Level Label is not assigned!");
 		}
 		
 		return tmpLevel;
@@ -92,7 +92,7 @@ public class ScoreManager : MonoBehaviour {
 				infoViewManager.ViewLevelUp();
 			}
 		} else {
-			Debug.LogError("Score Label is NotConvertedAttribute assigned!");
+			Debug.LogError("Score Label is not assigned!");
 		}
 	}
 
@@ -102,7 +102,7 @@ public class ScoreManager : MonoBehaviour {
 			count++;
 			CoinsCount.UI_Data.Text = count.ToString();
 		} else {
-			Debug.LogError("CoinsCount Label is NotConvertedAttribute assigned!");
+			Debug.LogError("CoinsCount Label is not assigned!");
 		}
 	}
 	
@@ -112,7 +112,7 @@ public class ScoreManager : MonoBehaviour {
 			count += _count;
 			CoinsCount.UI_Data.Text = count.ToString();
 		} else {
-			Debug.LogError("CoinsCount Label is NotConvertedAttribute assigned!");
+			Debug.LogError("CoinsCount Label is not assigned!");
 		}
 	}
 	
