@@ -19,13 +19,10 @@ public class UIManager : MonoBehaviour
     {
         if (GUIElements.Count > 0)
         {
-            if (GUIElements.Count > 0)
+            // A copy, as a press may show or hide an element, which changes GUIElements.
+            foreach (var GUIElement in new List<KeyValuePair<float, UIBase>>(GUIElements))
             {
-                // A copy, as a press may show or hide an element, which changes GUIElements.
-                foreach (var GUIElement in new List<KeyValuePair<float, UIBase>>(GUIElements))
-                {
-                    GUIElement.Value.Check();
-                }
+                GUIElement.Value.Check();
             }
         }
     }
