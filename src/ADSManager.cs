@@ -7,15 +7,15 @@ using ChartboostSDK;
 public class ADSManager : MonoBehaviour {
 	private int TimeStart;
 	private bool StartAgain;
-	private static  ADSManager myintsance;
+	private static  ADSManager myInstance;
 	
 	public static ADSManager instance {
 		get {
-			if(myintsance == null)
+			if(myInstance == null)
 			{
-				myintsance = FindObjectOfType ( typeof ( ADSManager ) ) as ADSManager;
+				myInstance = FindObjectOfType ( typeof ( ADSManager ) ) as ADSManager;
 			}
-			return myintsance; 
+			return myInstance; 
 		}
 	}
 	
@@ -71,7 +71,7 @@ public class ADSManager : MonoBehaviour {
 	
 	void ChartboostRewardedVideoCompleted(CBLocation location)
 	{
-		AdCallbackhanler(ShowResult.Finished);
+		AdCallbackHandler(ShowResult.Finished);
 	}
 	
 	void Start()
@@ -142,8 +142,8 @@ public class ADSManager : MonoBehaviour {
 		
 		ShowOptions options = new ShowOptions();
 		// The Unity Ads shows report back here; a Chartboost video watched to its end reaches
-		// AdCallbackhanler through ChartboostRewardedVideoCompleted.
-		options.resultCallback = AdCallbackhanler;
+		// AdCallbackHandler through ChartboostRewardedVideoCompleted.
+		options.resultCallback = AdCallbackHandler;
 		
 		if(randomRewardVideoProvider == 1)
 		{
@@ -178,7 +178,7 @@ public class ADSManager : MonoBehaviour {
 		
 	}
 	
-	void AdCallbackhanler (ShowResult result)
+	void AdCallbackHandler (ShowResult result)
 	{
 		switch ( result )
 		{

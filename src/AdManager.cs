@@ -166,24 +166,24 @@ public class AdManager : MonoBehaviour {
        int partyCoins = 0;
 
        Debug.Log("purchase Successed called with id = " + id);
-       string num1 = PurchCoins(PurchCoin.One, false);
-       string num2 = PurchCoins(PurchCoin.Two, false);
-       string num3 = PurchCoins(PurchCoin.Three, false);
-       string num4 = PurchCoins(PurchCoin.Four, false);
+       string pack1Id = PurchCoins(PurchCoin.One, false);
+       string pack2Id = PurchCoins(PurchCoin.Two, false);
+       string pack3Id = PurchCoins(PurchCoin.Three, false);
+       string pack4Id = PurchCoins(PurchCoin.Four, false);
 
-       if (id.CompareTo(num1) == 0)
+       if (id.CompareTo(pack1Id) == 0)
        {
            partyCoins = 120;
        }
-       else if (id.CompareTo(num2) == 0)
+       else if (id.CompareTo(pack2Id) == 0)
        {
            partyCoins = 450;
        }
-       else if (id.CompareTo(num3) == 0)
+       else if (id.CompareTo(pack3Id) == 0)
        {
            partyCoins = 1050;
        }
-       else if (id.CompareTo(num4) == 0)
+       else if (id.CompareTo(pack4Id) == 0)
        {
            partyCoins = 1800;
        }
@@ -249,8 +249,7 @@ public class AdManager : MonoBehaviour {
     {
         if (ScoreManager.instance)
         {
-            ScoreData data1 = ScoreManager.instance.GetScoreData();
-            string text1 = string.Empty;
+            ScoreData scoreData = ScoreManager.instance.GetScoreData();
 
         }
     }
