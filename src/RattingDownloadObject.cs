@@ -42,7 +42,7 @@ public class RattingDownloadObject : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
 
-        if ((string.IsNullOrEmpty(www.error)))
+        if (string.IsNullOrEmpty(www.error))
         {
             StartCoroutine(startRattingToSelectedSBR(www));
         }
@@ -69,28 +69,28 @@ public class RattingDownloadObject : MonoBehaviour
     {
         ES2.Save(www.text, rattingObjectFile + "?tag=Ratting");
 
-        Dictionary<string, object> dict1 = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(rattingObjectFile + "?tag=Ratting")); //read txt
+        Dictionary<string, object> sbrUrls = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(rattingObjectFile + "?tag=Ratting")); //read txt
 
         // The first plist must contain the GameData.SBR key. If it is missing, a
         // KeyNotFoundException ends this coroutine.
-        string url = dict1[GameData.SBR].ToString();
+        string url = sbrUrls[GameData.SBR].ToString();
 
         WWW wwwFinal = new WWW(url);
         yield return wwwFinal;
 
-        if ((string.IsNullOrEmpty(wwwFinal.error)))
+        if (string.IsNullOrEmpty(wwwFinal.error))
         {
             ES2.Save(wwwFinal.text, sceneObjectFile + "?tag=Ratting");
             Debug.Log(" == save ratting == ");
             // Destroy takes effect at the end of the frame, so the lines below still run.
             Destroy(gameObject);
 
-            Dictionary<string, object> dict2 = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(sceneObjectFile + "?tag=Ratting"));
-            PlayerPrefs.SetString("CanRate", dict2["CanRate_"].ToString());
-            PlayerPrefs.SetString("CanshowCustomPopup", dict2["CanshowCustomPopup"].ToString());
+            Dictionary<string, object> ratingSettings = (Dictionary<string, object>)Plist.readPlistSource(ES2.Load<string>(sceneObjectFile + "?tag=Ratting"));
+            PlayerPrefs.SetString("CanRate", ratingSettings["CanRate_"].ToString());
+            PlayerPrefs.SetString("CanshowCustomPopup", ratingSettings["CanshowCustomPopup"].ToString());
             // The unboxing cast only succeeds if the plist value is stored as an int.
-            PlayerPrefs.SetInt("rateCounterAtOpening", (int)dict2["rateCounterAtOpening"]);
-            PlayerPrefs.SetInt("rateCounterAtNormal", (int)dict2["rateCounterAtNormal"]);
+            PlayerPrefs.SetInt("rateCounterAtOpening", (int)ratingSettings["rateCounterAtOpening"]);
+            PlayerPrefs.SetInt("rateCounterAtNormal", (int)ratingSettings["rateCounterAtNormal"]);
             // Every successful download resets rateCounter to the opening value.
             PlayerPrefs.SetInt("rateCounter", PlayerPrefs.GetInt("rateCounterAtOpening"));
         }
