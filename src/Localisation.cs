@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -75,23 +74,21 @@ public class Localisation :MonoBehaviour
 
     int IdentSystemLang()
     {
-        int CountrIndex = 0;
+        int langIndex = 0;
 
        // Any language other than English or Russian falls back to index 0.
-       string countr = Application.systemLanguage.ToString();
+       string systemLang = Application.systemLanguage.ToString();
 
-       switch (countr)
+       switch (systemLang)
        {
            case "English":
-               CountrIndex = 0;
+               langIndex = 0;
                break;
            case "Russian":
-               CountrIndex = 1;
+               langIndex = 1;
                break;
        }
 
-       return CountrIndex;
+       return langIndex;
     }
-
-    static  Dictionary<string,int> ad;
 }
