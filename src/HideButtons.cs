@@ -4,18 +4,18 @@ public class HideButtons : MonoBehaviour {
 
 	public GameObject removeAdsbutton;
 	public GameObject restoreButton;
-	private int flag;
+	private int buttonsHidden;
 	// Use this for initialization
 	void Start () {
 		// Only the paid edition hides these buttons. Unassigned references are skipped.
-		if (GameData.isProVersion && flag == 0) {
+		if (GameData.isProVersion && buttonsHidden == 0) {
 			if (removeAdsbutton && removeAdsbutton.activeSelf) {
 				removeAdsbutton.SetActive(false);
 			}
 			if (restoreButton && restoreButton.activeSelf) {
 				restoreButton.SetActive(false);
 			}
-			flag = 1;
+			buttonsHidden = 1;
 		}
 	}
 }

@@ -25,8 +25,7 @@ public class LevelUpEffect : MonoBehaviour {
 		scale = transform.localScale; 
 		// Grows 0.2 per second, taking about five seconds to reach full size; z stays at zero.
 		if (scale.x < 1.0f) {
-			Vector3 sc = new Vector3(scale.x + Time.deltaTime*0.2f, scale.y + Time.deltaTime*0.2f, scale.z);
-			transform.localScale = sc;
+			transform.localScale = new Vector3(scale.x + Time.deltaTime*0.2f, scale.y + Time.deltaTime*0.2f, scale.z);
 			Debug.Log ("!!!!! effect position = " + transform.position);
 		}
 	}

@@ -56,10 +56,7 @@ public class UIPanel : MonoBehaviour
 
     public bool ClickIsContains(Vector3 inputPosition)
     {
-        bool Result = false;
-
-
-        return Result;
+        return false;
 
     }
 
@@ -70,6 +67,6 @@ public class UIPanel : MonoBehaviour
 
     bool SetYReposition()
     {
-        return consideYReposition == ConsideYReposition.Top ? true : false;
+        return consideYReposition == ConsideYReposition.Top;
     }
 }

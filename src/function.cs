@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 public class function : MonoBehaviour
 {
-    public function()
-    {
-    }
-
     //Show custom popup name
     private void showCustomPopup()
     {
