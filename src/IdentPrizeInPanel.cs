@@ -39,9 +39,9 @@ public class IdentPrizeInPanel : MonoBehaviour {
 		{
 			// Moves the item by the difference between the screen size and the target resolution,
 			// with x using a quarter and z half of that difference, divided by 27.3.
-			Vector3 vectorPos = new Vector3(transform.position.x+((float)Screen.width-UIManager.instance.TargetResolution.x)/4.0f/27.3f,
+			Vector3 vectorPos = new Vector3(transform.position.x+(Screen.width-UIManager.instance.TargetResolution.x)/4.0f/27.3f,
 		 		                                transform.position.y,
-		 		                                transform.position.z - ((float)Screen.height-UIManager.instance.TargetResolution.y)/2.0f/27.3f);
+		 		                                transform.position.z - (Screen.height-UIManager.instance.TargetResolution.y)/2.0f/27.3f);
 			transform.position = vectorPos;
 			Vector3 vectorScale = new Vector3(UIManager.instance.GetScale(),
 													UIManager.instance.GetScale(),

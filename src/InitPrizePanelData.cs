@@ -107,7 +107,7 @@ public class InitPrizePanelData : MonoBehaviour {
 
 		// k compares the screen's aspect ratio to the target's; it is 1 when they match and above
 		// 1 on wider screens.
-		float k = (float)Screen.width * UIManager.instance.TargetResolution.y / ((float)Screen.height * UIManager.instance.TargetResolution.x);
+		float k = Screen.width * UIManager.instance.TargetResolution.y / (Screen.height * UIManager.instance.TargetResolution.x);
 		cameraStartPosition = new Vector3 (cameraStartPosition.x * k + deltaX, cameraStartPosition.y, cameraStartPosition.z - deltaZ);
 		PrizeViewCamera.transform.localPosition = cameraStartPosition;
 
@@ -310,8 +310,8 @@ public class InitPrizePanelData : MonoBehaviour {
 		for(int i=0;i<prize_row_count;i++)
 			for(int j=0;j<prize_col_count;j++)
 		{	
-				IdentPrizeInPanel row = itemPrizes[i].data[j];
-				if(row != null)
+				IdentPrizeInPanel prize = itemPrizes[i].data[j];
+				if(prize != null)
 				{
 					// With a factor of 200 * deltaTime the value passes 1 on normal steps, so
 					// items snap straight to the target.
@@ -376,7 +376,7 @@ public class InitPrizePanelData : MonoBehaviour {
 		}
 		if (ViewCamera) {
 			if (trPrize != null) {			
-				float k = (float)Screen.width * UIManager.instance.TargetResolution.y / ((float)Screen.height * UIManager.instance.TargetResolution.x);
+				float k = Screen.width * UIManager.instance.TargetResolution.y / (Screen.height * UIManager.instance.TargetResolution.x);
 				// Moves the preview camera back along z by 4*(k-1) on screens wider than the
 				// target.
 				ViewCamera.transform.localPosition = new Vector3 (trPrize.localPosition.x, ViewCamera.transform.localPosition.y, trPrize.localPosition.z - 4.0f*(k-1.0f));
@@ -392,14 +392,12 @@ public class InitPrizePanelData : MonoBehaviour {
 			DrawText.UI_Data.Image = GetTexture ();	
 			// The preview fills a quarter of the screen in each direction; width and height are
 			// divided as integers first.
-			DrawText.UI_Data.ManualSize = new Vector2 ((float)(Screen.width / 4), (float)(Screen.height / 4));
+			DrawText.UI_Data.ManualSize = new Vector2 (Screen.width / 4, Screen.height / 4);
 		}
 	}
 
 	Texture GetTexture()
 	{
-		Texture texture = null;
-		
 		// Each preview makes a new full-screen render texture and destroys the one before it.
 		if (RT != null) {
 			Destroy (RT);
@@ -408,12 +406,10 @@ public class InitPrizePanelData : MonoBehaviour {
 		ViewCamera.targetTexture = RT;
 		ViewCamera.Render ();
 		
-		texture = RT;		
-		
 		// The camera is detached and switched off again, so it only draws when a prize is picked.
 		ViewCamera.targetTexture = null;
 		ViewCamera.enabled = false;
-		return texture;
+		return RT;
 	}
 	
 	void Update()
