@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-public class JobsTests : GameTest
+public class AdsMenusAndStartupTests : GameTest
 {
 	private int Shown(string what)
 	{
