@@ -143,7 +143,7 @@ public class InitPrizePanelData : MonoBehaviour {
 	/// </summary>
 	void DisableBonus()
 	{
-		for (int i = 0; i < 10; i++) {				
+		for (int i = 0; i < prize_row_count; i++) {				
 			for (int j = 0; j < 6; j++) {
 				switch (j) {
 				case 0:						
@@ -182,11 +182,11 @@ public class InitPrizePanelData : MonoBehaviour {
 		int colIndex;
 		int maxCol;
 		
-	    for(int j=0; j < 10; j++)
+	    for(int j=0; j < prize_row_count; j++)
 		{       
 			// Begins at 6 so a row whose counts are all 6 or more shows all six markers.
 			maxCol = 6;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < prize_col_count; i++)
             {
                 switch (i)
                 {
@@ -235,7 +235,7 @@ public class InitPrizePanelData : MonoBehaviour {
                         }
                         break;
                 }//end of switch
-            } //end of for (int i = 0; i < 4; i++)
+            } //end of for (int i = 0; i < prize_col_count; i++)
 
 			// If any count in the row is zero, no markers are shown; for example counts 3, 5, 2, 4
 			// show two markers.
@@ -449,7 +449,7 @@ public class InitPrizePanelData : MonoBehaviour {
 					{
 						// Allow
 						calcCameraPos.z = calcCameraPos.z + deltaMove * 0.05f;
-						calcControllerPos.y = calcControllerPos.y + deltaMove * 0.05f * 400.0f / 112.0f;
+						calcControllerPos.y = calcControllerPos.y + deltaMove * 0.05f * maxControllerYpos / 112.0f;
 					}
 					else
 					{
@@ -462,7 +462,7 @@ public class InitPrizePanelData : MonoBehaviour {
 					if(posPrizeViewCamera.z > cameraStartPosition.z)
 					{
 						calcCameraPos.z = calcCameraPos.z + deltaMove * 0.05f;
-						calcControllerPos.y = calcControllerPos.y + deltaMove * 0.05f * 400.0f / 112.0f;
+						calcControllerPos.y = calcControllerPos.y + deltaMove * 0.05f * maxControllerYpos / 112.0f;
 					}
 					else
 					{
